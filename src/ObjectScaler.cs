@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ObjectScaler : MonoBehaviour
+{
+    Transform Tr;
+
+    Vector3 ls;
+    void Start()
+    {
+        Tr = transform;
+
+        ls = Tr.localScale;
+    }
+
+    void Update()
+    {
+        // Adds 0 to 0.2 to every axis over its starting scale, taking 0.2 seconds each way.
+        Tr.localScale = new Vector3(Mathf.PingPong(Time.time, 0.2f) + ls.x, Mathf.PingPong(Time.time, 0.2f) + ls.y, Mathf.PingPong(Time.time, 0.2f) + ls.z);
+    }
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// Needs an AudioSource on the same GameObject. Every method uses PlayOneShot, so clips overlap
+/// rather than cut each other off.
+/// </summary>
+public class SoundManager : MonoBehaviour
+{
+    AudioSource AS;
+    public AudioClip Crash;
+    public AudioClip Click;
+    public AudioClip Finish;
+    public AudioClip Failed;
+    public AudioClip ClearCash;
+    public AudioClip InsertCash;
+    public AudioClip PushItem;
+    public AudioClip ReviewItem;
+    public AudioClip RemoveItem;
+    public AudioClip Buyitem;
+    public AudioClip Collision;
+
+	void Start ()
+	{
+		// Fetched in Start, so a sound requested before Start has run would find no source.
+		AS = GetComponent<AudioSource> ();
+	}
+
+	public void CrashSound()
+	{
+		AS.PlayOneShot (Crash);
+	}
+
+	public void ClickSound()
+	{
+		AS.PlayOneShot (Click);
+	}
+
+	public void FinishSound()
+	{
+		AS.PlayOneShot (Finish);
+	}
+
+	public void GameOverSound()
+	{
+		AS.PlayOneShot (Failed);
+	}
+
+    public void ClearCashSound()
+	{
+		AS.PlayOneShot (ClearCash);
+	}
+
+	public void InsertCashSound()
+	{
+		AS.PlayOneShot (InsertCash);
+	}
+
+    public void PushItemSound()
+    {
+        AS.PlayOneShot(PushItem);
+    }
+
+    public void ReviewItemSound()
+    {
+        AS.PlayOneShot(ReviewItem);
+    }
+
+    public void RemoveItemSound()
+    {
+        AS.PlayOneShot(RemoveItem);
+    }
+
+    public void BuyitemSound()
+    {
+        AS.PlayOneShot(Buyitem);
+    }
+
+    public void CollisionSound()
+    {
+        AS.PlayOneShot(Collision);
+    }
+}
