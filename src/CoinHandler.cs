@@ -36,7 +36,7 @@ public class CoinHandler : MonoBehaviour {
     }
     void StartGame()
     {
-        FindObjectOfType<RandomBox>().RandomBoxGen();
+        FindObjectOfType<RandomRotation>().Rot();
         gm.SwitchCameraMode(GameManager.CameraMode.FrontView);
         FindObjectOfType<ClawController>().coinInMachine = true;
         gm.CloseAllMenus_UI();
