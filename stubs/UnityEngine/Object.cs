@@ -81,7 +81,7 @@ namespace UnityEngine
 		{
 			T c = new T();
 			Attach(c);
-			if (c is MonoBehaviour && !Host.loading && activeInHierarchy)
+			if (c is MonoBehaviour && !asset && !Host.loading && activeInHierarchy)
 				Host.Wake(c as MonoBehaviour);
 			return c;
 		}
