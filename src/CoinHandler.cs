@@ -15,10 +15,11 @@ public class CoinHandler : MonoBehaviour {
     {
         txtCoinsMinus1.gameObject.SetActive(false);
         gm = FindObjectOfType<GameManager>();
-        // Unless first_time is 1, every Awake resets the saved balance to 5 coins.
+        // The first start grants 5 coins and sets first_time, so later starts keep the saved balance.
         if (PlayerPrefs.GetInt("first_time") != 1)
         {
            PlayerPrefs.SetInt("coinss", 5);
+           PlayerPrefs.SetInt("first_time", 1);
         }
     }
     public void Restart()

@@ -220,6 +220,16 @@ public class GameManager : MonoBehaviour {
                 }
             }
 
+            // A click on a row's price tag buys from that row; BuyItem checks the money and CanBuy.
+            if (Physics.Raycast(Ray, out Hit, 500, RowMask)) {
+                foreach (VendingRow Row in VendingRows) {
+                    if (Row.PriceTxt.transform == Hit.transform) {
+                        Row.BuyItem();
+                        ObjectPressed = true;
+                    }
+                }
+            }
+
             if (ObjectPressed) { return; }
 
             // The second raycast uses all layers and a longer range; the claw only grabs from the
@@ -235,9 +245,10 @@ public class GameManager : MonoBehaviour {
 
         GameTimer += Time.deltaTime;
 
-        // TutorialTimer is set to 1 by StartTutorial; at 1 or more the tutorial is closed once it
-        // passes 12 and the timer goes back to 0.
+        // TutorialTimer is set to 1 by StartTutorial and runs with the frames from there; the
+        // tutorial is closed once it passes 12, 11 s later, and the timer goes back to 0.
         if (TutorialTimer >= 1) {
+            TutorialTimer += Time.deltaTime;
 
             if (TutorialTimer > 12) {
                 TutorialTimer = 0;
