@@ -9,7 +9,7 @@ public class CoinHandler : MonoBehaviour {
     public GameObject tut;
     public GameObject btn;
     public GameObject noMoney;
-    public int coins = PlayerPrefs.GetInt("coinss");
+    public int coins;
     public GameObject shopBtn;
     private void Awake()
     {
@@ -21,6 +21,7 @@ public class CoinHandler : MonoBehaviour {
            PlayerPrefs.SetInt("coinss", 5);
            PlayerPrefs.SetInt("first_time", 1);
         }
+        coins = PlayerPrefs.GetInt("coinss");
     }
     public void Restart()
     {

@@ -27,8 +27,10 @@ public class FCMBridge : MonoBehaviour
     IEnumerator RegisterOnServer(string registrationId)
     {
         Debug.Log("FCMBridge: Register On Server");
-        WWW www = new WWW(vg_interstitial.houseadslink + "/androidpush.php?savedevicecode=" + registrationId + "&bid=" + vg_interstitial.GBundleId + "&deviceid=" + SystemInfo.deviceUniqueIdentifier);
-        yield return www;
+        using (WWW www = new WWW(vg_interstitial.houseadslink + "/androidpush.php?savedevicecode=" + registrationId + "&bid=" + vg_interstitial.GBundleId + "&deviceid=" + SystemInfo.deviceUniqueIdentifier))
+        {
+            yield return www;
+        }
     }
 
     void Register()

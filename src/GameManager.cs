@@ -446,8 +446,8 @@ public class GameManager : MonoBehaviour {
 
         CloseAllMenus_UI();
         UI_InGame.SetActive(true);
-        // Endless mode keeps the level index; level mode moves on one level.
-        if (!EndlessMode) {
+        // Endless mode keeps the level index; level mode moves on one level, and stays on the last.
+        if (!EndlessMode && CurrentLevel < Levels.Length - 1) {
             CurrentLevel += 1;
         }
         ShowLevel();

@@ -25,7 +25,9 @@ public class Game_LevelButton : MonoBehaviour
         string[] numbers = Regex.Split(transform.name, @"\D+");
         foreach (string value in numbers)
         {
-            int.TryParse(value, out Num);
+            if (int.TryParse(value, out int parsed)) {
+                Num = parsed;
+            }
         }
 
        

@@ -21,8 +21,8 @@ public class HandleRotation : MonoBehaviour
             HasRotated = true;
         }
         // HasRotated stops the reset at the start of a turn; the reset happens only after passing
-        // 180 degrees, near 360.
-        if (Tr.eulerAngles.z > 355 && HasRotated) {
+        // 180 degrees, near 360 or once the angle has wrapped past it.
+        if ((Tr.eulerAngles.z > 355 || Tr.eulerAngles.z < 180) && HasRotated) {
             Tr.eulerAngles = Vector3.zero;
             HasRotated = false;
             this.enabled = false;

@@ -54,7 +54,7 @@ public class VendingRow {
 			GameObject g = Object.Instantiate (Resources.Load ("VendingMachineItems/" + Items [SpawnItemIndex].name)) as GameObject;
 			g.transform.position = ItemSpawns [i].position;
 			g.transform.eulerAngles = ItemSpawns [i].eulerAngles;
-			g.transform.Translate (Random.Range (-2.3f, .23f), Random.Range (-2.3f, 2.3f), Random.Range (-2.3f, 2.3f));
+			g.transform.Translate (Random.Range (-2.3f, 2.3f), Random.Range (-2.3f, 2.3f), Random.Range (-2.3f, 2.3f));
 			g.transform.Rotate (Random.Range (0, 360), Random.Range (0, 360), Random.Range (0, 360));
 			ItemsInRow.Add (g.GetComponent<VendingItem> ());
 			SpawnItemIndex++;

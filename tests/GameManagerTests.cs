@@ -174,6 +174,22 @@ public class GameManagerTests
     }
 
     [Fact]
+    public void NextLevelAfterTheLastLevelPlaysTheLastAgain()
+    {
+        Play.Start("1", "Game_LevelsUnlocked i 5");
+        Play.Do("press LevelSelect", "press Level 5", "wait 0.5", "press Buttons");
+        GameManager GM = Play.GM;
+        GM.VendingRows.Where(r => r.IsLevelItem).ToList().ForEach(r => ItemOf(r).RemoveItem());
+        Play.Do("wait 0.5");
+        Assert.Equal("Next Level", GM.NextContinueLevelButton.text);
+
+        Assert.DoesNotContain("cannot do", Play.Do("press Next"));
+        Assert.Equal(4, GM.CurrentLevel);
+        Assert.Equal(2, GM.VendingRows.Count(r => r.IsLevelItem));
+        Assert.True(GM.UI_InGame.activeSelf);
+    }
+
+    [Fact]
     public void EndlessModeFinishesAfterTheFourthItemWithContinue()
     {
         Play.Start();
