@@ -5,26 +5,26 @@ public class PlayerPrefsManager : MonoBehaviour
     /// <summary>
     /// Values are kept as floats under the item's ToString name and saved to disk on every change.
     /// </summary>
-    public static void AddPlayerpref(Engine barnItem, float val) {
+    public static void AddPlayerpref(Engine item, float val) {
 
-        float LastValue = GetPlayerpref(barnItem);
+        float LastValue = GetPlayerpref(item);
 
-        PlayerPrefs.SetFloat(barnItem.ToString(), LastValue + val);
+        PlayerPrefs.SetFloat(item.ToString(), LastValue + val);
         PlayerPrefs.Save();
     }
-    public static void RemovePlayerpref(Engine barnItem, float val) {
+    public static void RemovePlayerpref(Engine item, float val) {
 
-        float LastValue = GetPlayerpref(barnItem);
+        float LastValue = GetPlayerpref(item);
 
-        PlayerPrefs.SetFloat(barnItem.ToString(), LastValue - val);
+        PlayerPrefs.SetFloat(item.ToString(), LastValue - val);
         PlayerPrefs.Save();
     }
-    public static void SetPlayerpref(Engine barnItem, float val) {
-        PlayerPrefs.SetFloat(barnItem.ToString(), val);
+    public static void SetPlayerpref(Engine item, float val) {
+        PlayerPrefs.SetFloat(item.ToString(), val);
         PlayerPrefs.Save();
     }
 
-    public static float GetPlayerpref(Engine barnItem) {
-        return PlayerPrefs.GetFloat(barnItem.ToString(), 0);
+    public static float GetPlayerpref(Engine item) {
+        return PlayerPrefs.GetFloat(item.ToString(), 0);
     }
 }
