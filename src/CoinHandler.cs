@@ -46,7 +46,6 @@ public class CoinHandler : MonoBehaviour {
         btn.SetActive(false);
         txtEnterToPlay.gameObject.SetActive(false);
         gm.StartGame(true);
-       ScreenFader fader = FindObjectOfType<ScreenFader>();
     }
     public void EnterCoin()
     {

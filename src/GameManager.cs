@@ -406,8 +406,7 @@ public class GameManager : MonoBehaviour {
         int RowsToShow = Levels[CurrentLevel];
 
       
-        List<VendingRow> RandomRows = new List<VendingRow>();
-        RandomRows = VendingRows.ToList();
+        List<VendingRow> RandomRows = VendingRows.ToList();
 
         List<VendingRow> ShowRows = new List<VendingRow>();
 
@@ -805,8 +804,6 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public string CentsToString(int num) {
 
-        string moneystring = string.Empty;
-
         int cents = num;
 
         int dollars = 0;
@@ -832,9 +829,6 @@ public class GameManager : MonoBehaviour {
             C = "00";
         }
 
-        moneystring = "$:" + D + "," + C;
-
-
-        return moneystring;
+        return "$:" + D + "," + C;
     }
 }
