@@ -71,12 +71,11 @@ public class FCMBridge : MonoBehaviour
 
     static void OnMessageReceived(object sender, MessageReceivedEventArgs messageReceivedEvent)
     {
-        FirebaseMessage message;
         Debug.Log("FCMBridge: Message callback received !!");
-        message = messageReceivedEvent.Message;
+        FirebaseMessage message = messageReceivedEvent.Message;
         if (message != null)
         {
-            FirebaseNotification notification = messageReceivedEvent.Message.Notification;
+            FirebaseNotification notification = message.Notification;
             if (notification != null)
             {
                 string title = notification.Title;
