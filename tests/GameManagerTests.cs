@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on.
+/// The rules, branches and error paths that play rests on.
 /// </summary>
 public class GameManagerTests
 {

@@ -10,10 +10,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One short test a job, started as the player starts it, through the example's scenes and
-/// commands.
+/// One short test for each thing the game does, started as the player starts it, through the
+/// example's scenes and commands.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     [Fact]
     public void SplashLoadsTheGameOnceTheFaderCoversTheScreen()
