@@ -22,12 +22,12 @@ public static class Commands
         try {
             switch (words[0]) {
                 case "press": Press(rest, 0); break;
-                case "hold": Press(Head(rest), Seconds(Tail(rest))); break;
+                case "hold": Press(Head(rest), Number(Tail(rest))); break;
                 case "key": Key(rest); break;
                 case "click": Click(rest); break;
                 case "axis": Axis(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                 case "touch": Touch(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
-                case "wait": Host.Run(Seconds(rest)); break;
+                case "wait": Host.Run(Number(rest)); break;
                 case "show": Show(rest); break;
                 case "token": FirebaseMessaging.DeliverToken(rest); Host.Frame(); break;
                 case "message": Message(rest.Split('|')); break;
@@ -89,9 +89,9 @@ public static class Commands
 
     static void Axis(string[] args)
     {
-        CrossPlatformInputManager.SetAxis("Horizontal", Seconds(args[0]));
-        CrossPlatformInputManager.SetAxis("Vertical", Seconds(args[1]));
-        Host.Run(Seconds(args[2]));
+        CrossPlatformInputManager.SetAxis("Horizontal", Number(args[0]));
+        CrossPlatformInputManager.SetAxis("Vertical", Number(args[1]));
+        Host.Run(Number(args[2]));
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
         CrossPlatformInputManager.SetAxis("Vertical", 0);
     }
@@ -172,5 +172,5 @@ public static class Commands
 
     static string Tail(string s) => s.Substring(s.LastIndexOf(' ') + 1);
 
-    static float Seconds(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 }
